@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// Start and Update are empty, so attaching this has no effect.
+/// </summary>
+public class Easy_Touch : MonoBehaviour {
+
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+	}
+}
