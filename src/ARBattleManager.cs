@@ -46,7 +46,7 @@ public class ARBattleManager : MonoBehaviour
 					EnemyManager.f_spee = 1.0f;
 					// Score and enemy speed are reset here because they are statics that survive
 					// the menu scene change.
-					GameObject.Find ("TmpMSg").SendMessage ("BackToMenu");
+					GameObject.Find ("Xcode").SendMessage ("BackToMenu");
 					if (GameObject.Find ("Root")!=null) 
 					{
 						GameObject.Find ("Root").SetActive (false);
@@ -55,7 +55,7 @@ public class ARBattleManager : MonoBehaviour
 				}
 				else if(hit.collider.name == "BtnRetry") 
 				{
-					GameObject.Find ("TmpMSg").SendMessage ("Reload");
+					GameObject.Find ("Xcode").SendMessage ("Reload");
 					GameObject.Find ("Xcode").SendMessage ("later_show_socre_label_true");
 					Xcode.Score = 0;
 					if (GameObject.Find ("Root")!=null) 

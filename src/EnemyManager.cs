@@ -89,7 +89,7 @@ public class EnemyManager : MonoBehaviour
 	{
 		playstate.SendMessage ("chage_game_state",gameObject.name);
 
-		if (ARBattleManager.mode == ARMode.Challenge) 
+		if (ARBattleManager.mode == ARMode.challenge) 
 		{
 			xcodeobject.SendMessage ("GetScore", score);
 		}

@@ -53,6 +53,7 @@ public class EnemyPointEnable : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{		
+		msgCount++;
 		if (enemyCount1 <= 1 && msgCount > msgCount_temp) 
 		{
 			if (!GetComponent<AudioSource> ().isPlaying) 

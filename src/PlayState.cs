@@ -34,6 +34,7 @@ public class PlayState : MonoBehaviour {
 		//冰冻
 		if(str.Contains("R07"))
 		{
+			Frozen_all_enemy();
 		}
 		else if(str.Contains("R04"))
 		{
@@ -177,7 +178,7 @@ public class PlayState : MonoBehaviour {
 			{
 				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 0.39999998f;
 			}
-			else if(temp.transform.GetChild(i).name.Contains("R013"))
+			else if(temp.transform.GetChild(i).name.Contains("R13"))
 			{
 				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 0.39999998f;
 			}

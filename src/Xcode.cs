@@ -367,7 +367,11 @@ public class Xcode:MonoBehaviour
 	}
 
 	bool set_NewEnemy ;
-	bool get_Battery;
+	bool get_Battery = true;
+	void set_isFiring_true()
+	{
+		ARBattleManager.fireKey = true;
+	}
 	void set_get_Battery_false()
 	{
 		get_Battery = false;
@@ -814,7 +818,7 @@ public class Xcode:MonoBehaviour
 	}
 
 	void PlayerGetHit(){
-		if (!gameOver && !ARBattleManager.playerInvincible && ARBattleManager.mode == ARBattleManager.Mode.SURVIVAL) {
+		if (!gameOver && !ARBattleManager.playerInvincible && ARBattleManager.mode == ARMode.challenge) {
 
 			// While invincible, lives are not reduced, but the icon branch below still runs for
 			// the current count.
