@@ -130,11 +130,11 @@ public static class Scenes
 		home.AddComponent<destory>();
 
 		var panel = Obj("panel", Obj("GameOver", null, 0, 50, 0), active: false);
-		panel.transform.localScale = Vector3.zero;
 		panel.AddComponent<AudioSource>();
 		Obj("label", Box(Obj("BtnMenu", panel, -2, -1, 0), 3, 1, 1), text: "Menu");
 		Obj("label", Box(Obj("BtnRetry", panel, 2, -1, 0), 3, 1, 1), text: "Retry");
 		Obj("score", panel, 0, 1, 0, "0");
+		panel.transform.localScale = Vector3.zero;
 
 		var controls = Obj("Root");
 		var player = new GameObject("3rdPerson").AddComponent<battle_control>();
@@ -177,8 +177,8 @@ public static class Scenes
 		var tower = Obj("tower", null, 0, 0, -6);
 		var state = Box(tower, 4, 4, 2).AddComponent<plyer_state>();
 		state.gamaover = Obj("gameover", null, 0, 3, -6, "Game Over", false);
-		state.gamaover.transform.localScale = Vector3.zero;
 		state.end_score = Obj("end_score", state.gamaover, 0, -1, 0, "0");
+		state.gamaover.transform.localScale = Vector3.zero;
 		Box(Obj("targetPoint"), 4, 4, 8, true);
 		Obj("raypiont1", null, 0, 0, -4.5f).AddComponent<gun_crl>();
 		Obj("time", null, 0, 4, -6, "600");
