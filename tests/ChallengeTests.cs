@@ -188,6 +188,17 @@ public class ChallengeTests : Harness
 		Run("wait 0.05");
 		Assert.NotEqual(0, spinner.eulerAngles.z);
 
+		Run("wait 1");
+		var marker = Find("marker").transform;
+		float low = 1, high = 0;
+		for (int i = 0; i < 90; i++, Engine.Step())
+		{
+			low = System.Math.Min(low, marker.localScale.x);
+			high = System.Math.Max(high, marker.localScale.x);
+		}
+		Assert.Equal(0.08f, low, 2);
+		Assert.Equal(0.2f, high, 2);
+
 		var shots = new GameObject("camera").AddComponent<ScreenShot>();
 		var log = Run("wait 0.05");
 		Assert.Contains("CaptureScreenshot RobotA0.png", log);
