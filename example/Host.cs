@@ -39,6 +39,7 @@ public static class Host
 				case "car": BluetoothLEHardwareInterface.AddCar(a[1]); break;
 				case "notify": BluetoothLEHardwareInterface.Notify(Convert.FromHexString(a[1])); break;
 				case "language": Application.systemLanguage = Enum.Parse<SystemLanguage>(a[1]); break;
+				case "network": Application.internetReachability = Enum.Parse<NetworkReachability>(a[1]); break;
 				case "show": Show(); break;
 				default: Console.WriteLine("unknown command: " + line); break;
 			}

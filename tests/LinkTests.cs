@@ -121,8 +121,7 @@ public class LinkTests : Harness
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port);
 		try
 		{
-			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			Assert.Contains("WWW GET", Run("car ARCore-01", "wait 1"));
+			Assert.Contains("WWW GET", Run("network ReachableViaLocalAreaNetwork", "car ARCore-01", "wait 1"));
 			for (int i = 0; i < 50 && Engine.routines.Count > 0; i++) { Thread.Sleep(100); Run("wait 0.1"); }
 			Assert.Empty(Engine.routines);
 			Assert.Contains("GET http://www.device-registry.example/?m=Arcore&a=w_ble_mac&mac=00:1A:7D:00:00:00 HTTP/1.1", requests);
