@@ -106,12 +106,12 @@ public static class Scenes
 		ui.AddComponent<AudioSource>();
 		for (int i = 1; i <= 5; i++) Obj("life" + i, ui, i - 3, 3, 10);
 
-		// The guns aim straight ahead: a ray's second argument is its aim child's world position.
+		// The guns aim straight ahead, at their aim children.
 		var guns = new GameObject("Legs_Transformer_Med 2").AddComponent<ARBattleManager>();
 		guns.rayObj1 = Obj("gun1", guns.gameObject, -3, 0, 3).transform;
 		guns.rayObj2 = Obj("gun2", guns.gameObject, 3, 0, 3).transform;
-		Obj("aim", guns.rayObj1.gameObject, 3, 0, 7);
-		Obj("aim", guns.rayObj2.gameObject, -3, 0, 7);
+		Obj("aim", guns.rayObj1.gameObject, 0, 0, 7);
+		Obj("aim", guns.rayObj2.gameObject, 0, 0, 7);
 		guns.uicamera = ui;
 		guns.loadingObj = Obj("loading", ui, 0, 0, 10, active: false);
 		guns.bgObj = Obj("bg", ui, 0, 0, 11, active: false);

@@ -83,10 +83,9 @@ public class ARBattleManager : MonoBehaviour
 		
 	void ShootRayCast () 
 	{
-		// The second argument is a direction, but a world position is passed; the aim comes out
-		// along the child's position vector from the origin.
-		ray1 = new Ray(rayObj1.position,rayObj1.GetChild(0).position);
-		ray2 = new Ray(rayObj2.position,rayObj2.GetChild(0).position);
+		// Each ray runs from its gun towards the gun's aim child.
+		ray1 = new Ray(rayObj1.position,rayObj1.GetChild(0).position - rayObj1.position);
+		ray2 = new Ray(rayObj2.position,rayObj2.GetChild(0).position - rayObj2.position);
 		if (Physics.Raycast (ray1, out hit1) && hit1.collider.tag == "Enemy")
 			hit1.transform.SendMessage ("gotHit");
 		if (Physics.Raycast (ray2, out hit2) && hit2.collider.tag == "Enemy")

@@ -89,7 +89,7 @@ public class PlayState : MonoBehaviour {
 				temp.transform.GetChild(i).rotation);
 			temp.transform.GetChild(i).GetComponent<AudioSource>().Play();
 			Destroy (temp.transform.GetChild(i).gameObject);
-			Invoke("destroy_Effects",1f);
+			Destroy(Effects,1f);
 		}
 	}
 	//冰冻物体

@@ -355,7 +355,8 @@ public class Xcode:MonoBehaviour
 	{
 		dataList.Add(data);
 
-		InvokeRepeating("SendDataEngine",0,0.08f);
+		if (!IsInvoking("SendDataEngine"))
+			InvokeRepeating("SendDataEngine",0,0.08f);
 	}
 	void re_init_ble()
 	{
@@ -682,7 +683,7 @@ public class Xcode:MonoBehaviour
 		{
 			NewEnemy_num_1 = (GameObject.Find ("enemy").transform.GetChildCount ());
 			
-			if (NewEnemy_num_1 == 0 && !IsInvoking("get_NewEnemy_num_agian"))
+			if (NewEnemy_num_1 == 0 && !set_NewEnemy && !IsInvoking("get_NewEnemy_num_agian"))
 			{
 				InvokeRepeating("get_NewEnemy_num_agian",0.0f,1.0f);
 			}
@@ -842,7 +843,7 @@ public class Xcode:MonoBehaviour
 						tem_obj.transform.GetChild(i).GetComponent<AudioSource>().Play();
 						
 						GameObject.Destroy(tem_obj.transform.GetChild(i).gameObject);
-						Invoke("destroy_Effects", 1f);
+						GameObject.Destroy(Effects, 1f);
 					}
 				
 				gameOver = true;
@@ -927,6 +928,7 @@ public class Xcode:MonoBehaviour
 		
 		Score = 0;
 		ARBattleManager.playerLife = 5;
+		is_game_over = false;
 	}
 
 }

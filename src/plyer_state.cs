@@ -74,6 +74,7 @@ public class plyer_state : MonoBehaviour {
 		timecount--;
 		time.GetComponent<TextMesh>().text=timecount.ToString();
 		if(timecount<=0){
+			CancelInvoke("time_count");
 			game_over();
 			guncrl.SendMessage("stop_shoot");
 		}

@@ -39,7 +39,7 @@ public class trigger_enemy : MonoBehaviour {
 		if(other.transform.name=="targetPoint" && blood_num>0){
 			gun_crl.fire_state=true;
 		}
-		if(other.transform.tag=="bullet"){
+		if(other.transform.tag=="bullet" && blood_num>0){
 			blood_num-=other.GetComponent<bullet_ctr>().Hurt_num;
 			print("blood_num is"+blood_num);
 			if(blood_num<=0){

@@ -156,13 +156,14 @@ public class ChallengeTests : Harness
 	public void RetryStartsAgainWithTheLabelBackAfterASecondAndAHalf()
 	{
 		GameOver();
-		Run("wait 0.5", "tap BtnRetry", "wait 0.5");
+		Run("send Xcode set_is_game_over_true", "send Xcode set_get_Battery_true", "wait 0.5", "tap BtnRetry", "wait 0.5");
 		Assert.Equal("ChallengeMode", Scene);
 		Assert.Equal(0, Xcode.Score);
 		Assert.Equal(5, ARBattleManager.playerLife);
 		Assert.NotNull(Find("life5"));
 		Assert.DoesNotContain("GUI label", Run("show"));
 		Assert.Contains("GUI label: 0", Run("wait 1", "show"));
+		Assert.NotEqual(0, Find("enemy").transform.childCount);
 	}
 
 	[Fact]

@@ -48,7 +48,9 @@ public class ExploreTests : Harness
 		xcode.SendMessage("SendDataToBLE", first);
 		xcode.SendMessage("SendDataToBLE", first);
 		xcode.SendMessage("SendDataToBLE", second);
-		var log = Run("wait 0.5");
+		var log = Run("wait 0.05");
+		Assert.DoesNotContain("ffe9: 03 04", log);
+		log += Run("wait 0.5");
 		Assert.Single(log.Split('\n'), line => line == "BLE write ffe5/ffe9: 01 02");
 		Assert.True(log.IndexOf("ffe9: 01 02") < log.IndexOf("ffe9: 03 04"));
 		Assert.False(xcode.GetComponent<Xcode>().IsInvoking("SendDataEngine"));
@@ -101,9 +103,13 @@ public class ExploreTests : Harness
 		Assert.Equal(1, ExploreManager.exploreState);
 		Assert.Null(Find("map"));
 		Assert.NotNull(Find("Firebutton"));
-		var ticks = Spawns(60 * 30).Select(s => s.frame).Distinct().Count();
-		Assert.InRange(ticks, 5, 9);
+		// The first tick's enemies go at once: a wave with spawns left goes on (that tick counts below).
 		var enemies = Find("enemy").transform;
+		for (int i = 0; i < enemies.childCount; i++) Object.Destroy(enemies.GetChild(i).gameObject);
+		Run("wait 1.5");
+		Assert.Equal(1, ExploreManager.exploreState);
+		var ticks = Spawns(60 * 30).Select(s => s.frame).Distinct().Count() + 1;
+		Assert.InRange(ticks, 5, 9);
 		for (int i = 0; i < enemies.childCount; i++) Object.Destroy(enemies.GetChild(i).gameObject);
 		Run("wait 3");
 		Assert.Equal(0, ExploreManager.exploreState);
