@@ -757,9 +757,6 @@ public class Xcode:MonoBehaviour
 		}
 	}
 	
-	private static Action<string, string> bp;
-	private static Action<string> bq;
-	private static Action<string> br;
 	
 	
 	int currentSize;
