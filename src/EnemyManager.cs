@@ -107,7 +107,7 @@ public class EnemyManager : MonoBehaviour
 			GetComponent<Animator> ().Play ("Death");
 		}
 		Camera.main.GetComponent<AudioSource> ().Play ();
-		GameObject go = (GameObject)Instantiate (Resources.Load ("Smoke_Spider_Missile"), transform.position, transform.rotation);
+		Instantiate (Resources.Load ("Smoke_Spider_Missile"), transform.position, transform.rotation);
 		// After 1.5 s, children toggle every 0.04 s; at index 20 the object is destroyed, about
 		// 0.8 s of flicker.
 		InvokeRepeating ("DieAn",1.5f,0.04f);

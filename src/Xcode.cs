@@ -144,8 +144,7 @@ public class Xcode:MonoBehaviour
 		byte[] data = { 0XFF, 0X55, 0X04, 0X00, 0X01, 0X01, 0X03 };
 		xcodeObj.SendMessage ("SendDataToBLE", data);
 		
-		int iii_is_connet= i_is_connet;
-		if((tenmp_i_is_connet == iii_is_connet) && ExploreManager.exploreState == 0 )
+		if((tenmp_i_is_connet == i_is_connet) && ExploreManager.exploreState == 0 )
 		{
 			i_is_connet_num++;
 			if(i_is_connet_num == 40)
@@ -162,7 +161,7 @@ public class Xcode:MonoBehaviour
 			i_is_connet_num = 0;
 
 		}
-		tenmp_i_is_connet = iii_is_connet;
+		tenmp_i_is_connet = i_is_connet;
 	}
 
 	private void Connect(){
@@ -324,7 +323,7 @@ public class Xcode:MonoBehaviour
 		AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
 		
-		jo.Call("_SendData",(object)data);
+		jo.Call("_SendData",data);
 	}
 	/// <summary>
 	/// This drains the queue one packet per 0.08 s tick and stops repeating once the queue is
