@@ -799,7 +799,7 @@ public class Xcode:MonoBehaviour
 	
 	GameObject Effects;
 	
- 	bool player_plyer_Invincible;
+ 	bool plyer_Invincible;
 
 	void destroy_Effects()
 	{
@@ -807,11 +807,11 @@ public class Xcode:MonoBehaviour
 	}
 	void plyer_Invincible_true()
 	{
-		player_plyer_Invincible = true;
+		plyer_Invincible = true;
 	}
 	void plyer_Invincible_false()
 	{
-		player_plyer_Invincible = false;
+		plyer_Invincible = false;
 	}
 
 	void PlayerGetHit(){
@@ -819,7 +819,7 @@ public class Xcode:MonoBehaviour
 
 			// While invincible, lives are not reduced, but the icon branch below still runs for
 			// the current count.
-			if(!player_plyer_Invincible)
+			if(!plyer_Invincible)
 				ARBattleManager.playerLife--;
 			
 			if (ARBattleManager.playerLife == 0) {
