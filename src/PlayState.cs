@@ -136,15 +136,15 @@ public class PlayState : MonoBehaviour {
 			// matching none stays at speed 0.
 			if(temp.transform.GetChild(i).name.Contains("R01"))
 			{
-				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 1.5999999f;
+				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 80 * 0.02f;
 			}
 			else if(temp.transform.GetChild(i).name.Contains("R02"))
 			{
-				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 1.5999999f;
+				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 80 * 0.02f;
 			}
 			else if(temp.transform.GetChild(i).name.Contains("R03"))
 			{
-				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 0.59999996f;
+				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 30 * 0.02f;
 			}
 			else if(temp.transform.GetChild(i).name.Contains("R04"))
 			{
@@ -152,35 +152,35 @@ public class PlayState : MonoBehaviour {
 			}
 			else if(temp.transform.GetChild(i).name.Contains("R05"))
 			{
-				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 0.59999996f;
+				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 30 * 0.02f;
 			}
 			else if(temp.transform.GetChild(i).name.Contains("R06"))
 			{
-				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 0.79999995f;
+				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 40 * 0.02f;
 			}
 			else if(temp.transform.GetChild(i).name.Contains("R07"))
 			{
-				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 0.79999995f;
+				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 40 * 0.02f;
 			}
 			else if(temp.transform.GetChild(i).name.Contains("R08"))
 			{
-				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 0.79999995f;
+				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 40 * 0.02f;
 			}
 			else if(temp.transform.GetChild(i).name.Contains("R10"))
 			{
-				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 0.39999998f;
+				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 20 * 0.02f;
 			}
 			else if(temp.transform.GetChild(i).name.Contains("R11"))
 			{
-				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 0.39999998f;
+				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 20 * 0.02f;
 			}
 			else if(temp.transform.GetChild(i).name.Contains("R12"))
 			{
-				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 0.39999998f;
+				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 20 * 0.02f;
 			}
 			else if(temp.transform.GetChild(i).name.Contains("R13"))
 			{
-				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 0.39999998f;
+				temp.transform.GetChild(i).GetComponent<Animator>().speed  = 20 * 0.02f;
 			}
 		}
 		xcodeobject.SendMessage("set_is_Frozen_all_false");
