@@ -1,15 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Unity creates this component itself, and both the constructor and Awake do nothing.
+/// Unity creates this component itself, and its Awake does nothing.
 /// </summary>
 public class MainInit : MonoBehaviour
 {
     public GameObject TmpMSg;
-
-    public MainInit()
-    {
-    }
 
     private void Awake()
     {
