@@ -237,8 +237,8 @@ public class Xcode:MonoBehaviour
 
 
 	void GetBLEData(){	
-		BluetoothLEHardwareInterface.SubscribeCharacteristic (deviceName, "FFE0", "FFE4", (Test01) => {
-		}, (Test02, maData)=> {   
+		BluetoothLEHardwareInterface.SubscribeCharacteristic (deviceName, "FFE0", "FFE4", (characteristic) => {
+		}, (characteristic, maData)=> {   
 			Debug.Log("get_data_form_ble1:");
 			// Only frames that start FF 55, have 02 at byte 3 and end 0D 0A at bytes 8 and 9 are
 			// parsed. Shorter or other frames are dropped silently.
